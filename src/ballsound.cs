@@ -36,5 +36,6 @@ play = 5;
 if(audio.isPlaying == false && play <= 2){
 play +=1;
 }
+audio.Play();
 }
 }

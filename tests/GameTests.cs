@@ -162,6 +162,25 @@ public class GameTests
 		Assert.Null(GameObject.Find("block"));
 	}
 
+	[Fact]
+	public void BallRingsLouderFirstThenSteadyAndKeepsTheStepWhilePlaying () {
+		Load(2);
+		foreach (string volume in new[] { "0.7", "0.4", "0.2", "0.2" }) {
+			Send("ball", "OnCollisionEnter");
+			Assert.Contains("sound ball hit " + volume, Printed());
+			Wait(1);
+		}
+		Load(2);
+		Send("ball", "OnCollisionEnter");
+		Send("ball", "OnCollisionEnter");
+		Wait(1);
+		Send("ball", "OnCollisionEnter");
+		Assert.Equal(2, Printed().Count(l => l == "sound ball hit 0.4"));
+		ballsound.volumeUp = true;
+		Send("ball", "OnCollisionEnter");
+		Assert.Contains("sound ball hit 0.7", Printed());
+	}
+
 	static void Burst (string tag) {
 		foreach (Transform piece in GameObject.Find("Container").transform)
 			if (piece.gameObject.tag == tag) { piece.GetComponent<chack>().enabled = true; break; }
