@@ -131,7 +131,7 @@ public static class Program
 		if (words.Length == 0) return;
 		switch (words[0]) {
 		case "wait":
-			for (int i = (int)Math.Round(Number(words[1]) / 0.02f); i > 0; i--) Player.Frame();
+			Wait(Number(words[1]));
 			break;
 		case "key":
 			Player.key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1]);
@@ -159,6 +159,11 @@ public static class Program
 			Console.WriteLine("no command " + words[0]);
 			break;
 		}
+	}
+
+	// Plays the given seconds of 0.02 s frames.
+	public static void Wait (float seconds) {
+		for (int i = (int)Math.Round(seconds / 0.02f); i > 0; i--) Player.Frame();
 	}
 
 	static float Number (string word) { return float.Parse(word, CultureInfo.InvariantCulture); }

@@ -26,10 +26,6 @@ public class GameTests
 		Printed();
 	}
 
-	static void Wait (float seconds) {
-		for (int i = (int)Math.Round(seconds / 0.02f); i > 0; i--) Player.Frame();
-	}
-
 	static void Send (string name, string message) {
 		Player.Send(GameObject.Find(name), message);
 		Player.Frame();
@@ -59,13 +55,13 @@ public class GameTests
 	[Fact]
 	public void SplashFadesInThenOutThenLoadsTheMenu () {
 		Load(0);
-		Wait(3);
+		Program.Wait(3);
 		float risen = Part<Renderer>("logo").material.color.a;
 		Assert.InRange(risen, 0.85f, 0.95f);
-		Wait(1.5f);
+		Program.Wait(1.5f);
 		Assert.InRange(Part<Renderer>("logo").material.color.a, 0.02f, risen - 0.2f);
 		Assert.Equal(0, Application.loadedLevel);
-		Wait(1);
+		Program.Wait(1);
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Contains("scene 1 menu", Printed());
 	}
@@ -150,15 +146,15 @@ public class GameTests
 		Load(2);
 		click.turnOn = false;
 		Send("block", "OnMouseDown");
-		Wait(0.2f);
+		Program.Wait(0.2f);
 		Assert.NotNull(GameObject.Find("block"));
 		Assert.DoesNotContain("sound block pop 1", Printed());
 		click.turnOn = true;
 		Send("block", "OnMouseDown");
 		Assert.Contains("sound block pop 1", Printed());
-		Wait(0.06f);
+		Program.Wait(0.06f);
 		Assert.NotNull(GameObject.Find("block"));
-		Wait(0.06f);
+		Program.Wait(0.06f);
 		Assert.Null(GameObject.Find("block"));
 	}
 
@@ -168,12 +164,12 @@ public class GameTests
 		foreach (string volume in new[] { "0.7", "0.4", "0.2", "0.2" }) {
 			Send("ball", "OnCollisionEnter");
 			Assert.Contains("sound ball hit " + volume, Printed());
-			Wait(1);
+			Program.Wait(1);
 		}
 		Load(2);
 		Send("ball", "OnCollisionEnter");
 		Send("ball", "OnCollisionEnter");
-		Wait(1);
+		Program.Wait(1);
 		Send("ball", "OnCollisionEnter");
 		Assert.Equal(2, Printed().Count(l => l == "sound ball hit 0.4"));
 		ballsound.volumeUp = true;
@@ -208,7 +204,7 @@ public class GameTests
 		Load(2);
 		Time.timeScale = 0;
 		Burst("red");
-		Wait(0.1f);
+		Program.Wait(0.1f);
 		Assert.Equal(3, clickdetecting.destroyed);
 		Assert.Equal(0, Part<clickdetecting>("camera").score);
 	}
@@ -217,9 +213,9 @@ public class GameTests
 	public void CatsRunAfterADropOnceTheFirstSecondIsOver () {
 		Load(2);
 		GameObject.Find("cats").transform.position = new Vector3(0, -1, 0);
-		Wait(0.5f);
+		Program.Wait(0.5f);
 		Assert.DoesNotContain("anim cat1 run", Printed());
-		Wait(0.6f);
+		Program.Wait(0.6f);
 		Assert.Contains("anim cat1 run", Printed());
 	}
 
@@ -230,9 +226,9 @@ public class GameTests
 	public void CatsLoopTheirClipsAndSoundForEachFlag (string flag, string sound, string clips) {
 		Load(2);
 		typeof(animateObject).GetField(flag).SetValue(Part<animateObject>("cats"), true);
-		Wait(1.1f);
+		Program.Wait(1.1f);
 		Assert.Equal(sound != null, Printed().Contains("sound red(Clone) " + sound + " 1 loop"));
-		Wait(12);
+		Program.Wait(12);
 		string played = string.Join(",", output.ToString().Split('\n').Where(l => l.StartsWith("anim cat1 ")).Select(l => l.Substring(10)));
 		Assert.Contains(clips, played);
 	}
@@ -240,7 +236,7 @@ public class GameTests
 	[Fact]
 	public void IdleCatsPlayClipsAndBlinkNowAndThen () {
 		Load(2);
-		Wait(10);
+		Program.Wait(10);
 		Assert.Contains(Printed(), l => l.StartsWith("anim cat1 "));
 		Renderer eyes = Part<Renderer>("stickman");
 		for (int i = 0; i < 20000 && eyes.material.mainTexture.name == "open"; i++) Player.Frame();
