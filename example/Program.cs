@@ -63,7 +63,7 @@ public static class Program
 		animate.closedEyes = Art<Texture2D>("closed");
 		animate.winSound = Art<AudioClip>("win");
 		animate.lostSound = Art<AudioClip>("lost");
-		Child("cat1", cats).AddComponent<Animation>();
+		for (int i = 1; i <= 3; i++) Child("cat" + i, cats).AddComponent<Animation>();
 		Child("stickman", cats).AddComponent<Renderer>().material.mainTexture = animate.openEyes;
 		Transform container = Child("Container", cats).transform;
 		GameObject burst = new GameObject("burst");

@@ -31,7 +31,7 @@ public class GUITexturePlacingFire : MonoBehaviour
 	// Sizes are screen fractions. For example, a 1920 wide screen with xfactor 4 gives 480. A zero
 	// factor divides to infinity, not an exception.
 	buttonxsize = sWidth / xfactor;
-	buttonysize = sWidth / yfactor;
+	buttonysize = sHeigth / yfactor;
 	xdistance = sWidth / xdistancefact;
 	ydistance = sHeigth / ydistancefact;
 
@@ -39,8 +39,8 @@ public class GUITexturePlacingFire : MonoBehaviour
 
 
 		//This can be used to scale your GUI if you order to use different resolutions
-		guiRatioy = sWidth/1920;
-		guiRatiox = sHeigth/1080;
+		guiRatiox = sWidth/1920;
+		guiRatioy = sHeigth/1080;
 		// These ratios compare the screen to a 1920 by 1080 layout. A 960 wide screen gives 0.5.
 		GUIsF = new Vector3( guiRatiox,guiRatioy, 1); 
 		

@@ -144,14 +144,16 @@ public void Update () {
 	}
 	else if(pauseAnimation == true){
 	Component[] transforms3 = GetComponentsInChildren(typeof(Transform));
+	int resetState = resetAnimation;
 	foreach (Transform t in transforms3) {
 	
 	if(t.name == "cat1" || t.name == "cat2" || t.name == "cat3"){
 	
 	
 	// resetAnimation: 0 queues the sequence, 2 means it is queued, and 1 means the middle clip was
-	// seen. The sequence is queued again when the last clip plays in state 1.
-	if((t.animation.IsPlaying("curiosity") && resetAnimation == 1) || resetAnimation == 0){
+	// seen. The sequence is queued again when the last clip plays in state 1. Each cat reads the
+	// state as the frame began, so all of them queue.
+	if((t.animation.IsPlaying("curiosity") && resetState == 1) || resetState == 0){
 	
 	resetAnimation = 2;
 	t.animation.PlayQueued("begging_for_food");
@@ -169,6 +171,7 @@ public void Update () {
 	}
 	else if(winAnimation==true){
 	Component[] transforms4 = GetComponentsInChildren(typeof(Transform));
+	int resetState = resetAnimation;
 	foreach (Transform t in transforms4) {
 	
 	//SoundMethod
@@ -184,7 +187,7 @@ public void Update () {
 	if(t.name == "cat1" || t.name == "cat2" || t.name == "cat3"){
 	
 	
-	if((t.animation.IsPlaying("licking") && resetAnimation == 1) || resetAnimation == 0){
+	if((t.animation.IsPlaying("licking") && resetState == 1) || resetState == 0){
 	
 	resetAnimation = 2;
 	t.animation.PlayQueued("jump_low");
@@ -202,6 +205,7 @@ public void Update () {
 	}
 	else if(lostAnimation==true){
 	Component[] transforms5 = GetComponentsInChildren(typeof(Transform));
+	int resetState = resetAnimation;
 	foreach (Transform t in transforms5)  {
 	
 	//SoundMethod
@@ -217,7 +221,7 @@ public void Update () {
 	if(t.name == "cat1" || t.name == "cat2" || t.name == "cat3"){
 	
 	
-	if((t.animation.IsPlaying("agressive") && resetAnimation == 1) || resetAnimation == 0){
+	if((t.animation.IsPlaying("agressive") && resetState == 1) || resetState == 0){
 	
 	resetAnimation = 2;
 	t.animation.PlayQueued("begging_for_food");

@@ -229,8 +229,8 @@ public class GameTests
 		Program.Wait(1.1f);
 		Assert.Equal(sound != null, Printed().Contains("sound red(Clone) " + sound + " 1 loop"));
 		Program.Wait(12);
-		string played = string.Join(",", output.ToString().Split('\n').Where(l => l.StartsWith("anim cat1 ")).Select(l => l.Substring(10)));
-		Assert.Contains(clips, played);
+		foreach (string cat in new[] { "cat1", "cat2", "cat3" })
+			Assert.Contains(clips, string.Join(",", output.ToString().Split('\n').Where(l => l.StartsWith("anim " + cat + " ")).Select(l => l.Substring(10))));
 	}
 
 	[Fact]
