@@ -48,6 +48,7 @@ public IEnumerator changeTexture()
 
 
 public void Update () {
+	int resetState = resetAnimation;
 	if (pauseAnimation == false && winAnimation == false && lostAnimation==false){
 	
 	// Run animation starts once the object has dropped at least one unit below the saved height,
@@ -144,7 +145,6 @@ public void Update () {
 	}
 	else if(pauseAnimation == true){
 	Component[] transforms3 = GetComponentsInChildren(typeof(Transform));
-	int resetState = resetAnimation;
 	foreach (Transform t in transforms3) {
 	
 	if(t.name == "cat1" || t.name == "cat2" || t.name == "cat3"){
@@ -171,7 +171,6 @@ public void Update () {
 	}
 	else if(winAnimation==true){
 	Component[] transforms4 = GetComponentsInChildren(typeof(Transform));
-	int resetState = resetAnimation;
 	foreach (Transform t in transforms4) {
 	
 	//SoundMethod
@@ -205,7 +204,6 @@ public void Update () {
 	}
 	else if(lostAnimation==true){
 	Component[] transforms5 = GetComponentsInChildren(typeof(Transform));
-	int resetState = resetAnimation;
 	foreach (Transform t in transforms5)  {
 	
 	//SoundMethod
