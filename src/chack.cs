@@ -11,17 +11,16 @@ public chack(){
 count = true;
 }
 public void Start () {
-	GameObject god = GameObject.Find("Container");
+	GameObject container = GameObject.Find("Container");
 // Neighbours are compared on a flat plane, so z is zeroed on both sides.
 rigidbody.position = new Vector3(rigidbody.position.x, rigidbody.position.y, 0);
 Vector3 myPosition = transform.position;
-foreach(Transform obj in god.transform){
-Transform tossPos = obj.transform;
-Vector3 tossPosition = tossPos.position;
-tossPosition.z = 0;
-tossPos.position = tossPosition;
+foreach(Transform obj in container.transform){
+Vector3 objPosition = obj.position;
+objPosition.z = 0;
+obj.position = objPosition;
 myPosition.z = 0;
-float dist = (tossPos.position - myPosition).sqrMagnitude;
+float dist = (obj.position - myPosition).sqrMagnitude;
                
              
    
@@ -39,7 +38,7 @@ if(dist > 0.0001f && dist < 0.8f && gameObject.tag == obj.gameObject.tag){
 		colors[3] = Color.white;
 		colors[4] = Color.white;
 	particle.GetComponent<ParticleAnimator>().colorAnimation = colors;
-	GameObject particleExplosion = (GameObject)Instantiate (particle, transform.position, transform.rotation);
+	Instantiate (particle, transform.position, transform.rotation);
 	if(count){
 	clickdetecting.destroyed++;
 	// A timeScale of 0 means the game is paused, so score is counted but not recalculated.
