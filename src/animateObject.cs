@@ -77,8 +77,8 @@ public void Update () {
 	// Idle clips are picked only while height has not changed since last frame. The chance per
 	// frame is 1.5 times deltaTime, about 1.5 times a second.
 	if(savePositionRandomAnimation.y == transform.position.y && Random.value < 1.5f * Time.deltaTime){
-	Component[] transforms2 = GetComponentsInChildren(typeof(Transform));
-	foreach (Transform t in transforms2) {
+	Component[] transforms = GetComponentsInChildren(typeof(Transform));
+	foreach (Transform t in transforms) {
 	
 	
 	if(t.name == "cat1" || t.name == "cat2" || t.name == "cat3"){
@@ -144,8 +144,8 @@ public void Update () {
 	//pauseAnimation
 	}
 	else if(pauseAnimation == true){
-	Component[] transforms3 = GetComponentsInChildren(typeof(Transform));
-	foreach (Transform t in transforms3) {
+	Component[] transforms = GetComponentsInChildren(typeof(Transform));
+	foreach (Transform t in transforms) {
 	
 	if(t.name == "cat1" || t.name == "cat2" || t.name == "cat3"){
 	
@@ -170,8 +170,8 @@ public void Update () {
 	//winAnimation
 	}
 	else if(winAnimation==true){
-	Component[] transforms4 = GetComponentsInChildren(typeof(Transform));
-	foreach (Transform t in transforms4) {
+	Component[] transforms = GetComponentsInChildren(typeof(Transform));
+	foreach (Transform t in transforms) {
 	
 	//SoundMethod
 	
@@ -203,8 +203,8 @@ public void Update () {
 	//lostAnimation
 	}
 	else if(lostAnimation==true){
-	Component[] transforms5 = GetComponentsInChildren(typeof(Transform));
-	foreach (Transform t in transforms5)  {
+	Component[] transforms = GetComponentsInChildren(typeof(Transform));
+	foreach (Transform t in transforms)  {
 	
 	//SoundMethod
 	
