@@ -44,27 +44,23 @@ public class GUITexturePlacingFire : MonoBehaviour
 		// These ratios compare the screen to a 1920 by 1080 layout. A 960 wide screen gives 0.5.
 		GUIsF = new Vector3( guiRatiox,guiRatioy, 1); 
 		
-		int screenLevelCenterX = Screen.width/3; 
 		// Rect is a struct, so the inset is copied, edited and assigned back. Editing pixelInset
 		// in place would not compile.
 		Rect guiTexturePinset = guiTexture.pixelInset;
-		guiTexturePinset.x = screenLevelCenterX;
+		guiTexturePinset.x = Screen.width/3;
 		guiTexture.pixelInset = guiTexturePinset;
 		
-		int screenLevelCenterY = Screen.height/3; 
 		Rect guiTexturePinsety = guiTexture.pixelInset;
-		guiTexturePinsety.y = screenLevelCenterY;
+		guiTexturePinsety.y = Screen.height/3;
 		guiTexture.pixelInset = guiTexturePinsety;
 		
 		// Width and height are fixed pixel sizes and do not scale with the screen.
-		int screenLevelCenterWidth = 200 ; 
 		Rect guiTexturePinsetwidth = guiTexture.pixelInset;
-		guiTexturePinsetwidth.width = screenLevelCenterWidth;
+		guiTexturePinsetwidth.width = 200;
 		guiTexture.pixelInset = guiTexturePinsetwidth;
 		
-		int screenLevelCenterHeight = 50 ; 
 		Rect guiTexturePinsetHeight = guiTexture.pixelInset;
-		guiTexturePinsetHeight.height = screenLevelCenterHeight;
+		guiTexturePinsetHeight.height = 50;
 		guiTexture.pixelInset = guiTexturePinsetHeight;
 		
 
